@@ -1,0 +1,124 @@
+using System;
+using System.Linq;
+using System.Text;
+using System.Security.Policy;
+using System.Security.Cryptography;
+namespace WindowsFormsApplication1.Classes
+{
+    class Encryption
+    {
+        private string _password;
+        private string _key;
+        
+        public string password
+        {
+            set
+            {
+                _password = value;
+                _key = Helpers.CreateMD5(_password);
+            }
+        }
+
+        public Encryption(string password)
+        {
+            _password = password;
+            _key = Helpers.CreateMD5(_password);
+
+        }
+
+        public string Encrypt(string message)
+        {
+            if (_key == null)
+            {
+                throw new Exception("Encryption key not set!");
+
+            }
+
+         
+            var messageAsBytes = Encoding.Default.GetBytes(Convert.ToBase64String(Encoding.UTF8.GetBytes(message)));
+
+            var aes = new RijndaelManaged();
+            aes.KeySize = 256;
+            aes.BlockSize = 256;
+            aes.Padding = PaddingMode.Zeros;
+            aes.Mode = CipherMode.CBC;
+
+            //set key 
+            aes.Key = Encoding.Default.GetBytes(_key);
+      
+            //create IV
+            aes.GenerateIV();
+
+
+            string IV = "-[--IV-[-" + Encoding.Default.GetString(aes.IV);
+
+            // Encryptor
+            ICryptoTransform encryptor = aes.CreateEncryptor(aes.Key, aes.IV);
+            var b1 = messageAsBytes;
+            //ciphertext followed by the marked IV, Base64-encoded
+            string encrypted = Convert.ToBase64String(Encoding.Default.GetBytes(Encoding.Default.GetString(encryptor.TransformFinalBlock(b1, 0, b1.Length)) + IV));
+            string checkencrypt = Decrypt(encrypted);
+            if (checkencrypt == message)
+            {
+                return encrypted;
+            }
+            else
+            {
+                throw new Exception("Control " + checkencrypt + " decrypted text did not match the original text " + message + "  !");
+            }
+          
+
+        }
+
+        public string Decrypt(string message)
+        {
+            string encryptedMessage = message;
+
+            if (_key == null)
+            {
+                throw new Exception("Encryption key not set!");
+            }
+            if (message == string.Empty || message == null)
+            {
+                return string.Empty;
+            }
+            // Declare a RijndaelManaged object
+            // used to decrypt the data.
+            var aes = new RijndaelManaged();
+            aes.KeySize = 256;
+            aes.BlockSize = 256;
+            aes.Padding = PaddingMode.Zeros;
+            aes.Mode = CipherMode.CBC;
+
+            //set key 
+            aes.Key = Encoding.Default.GetBytes(_key);
+
+
+            //use IV from encoded string
+            encryptedMessage = Encoding.Default.GetString(Convert.FromBase64String(encryptedMessage));
+            string IV = encryptedMessage;
+            IV = IV.Substring(IV.IndexOf("-[--IV-[-") + 9);
+            encryptedMessage = encryptedMessage.Replace("-[--IV-[-" + IV, "");
+         
+
+            //set IV
+            encryptedMessage = Convert.ToBase64String(Encoding.Default.GetBytes(encryptedMessage));
+            aes.IV =   Encoding.Default.GetBytes(IV);
+
+            // Decryptor
+            ICryptoTransform decryptor = aes.CreateDecryptor(aes.Key, aes.IV);
+            var b1 = Convert.FromBase64String(encryptedMessage);
+            // Decrypt the message
+            string dncryptedClear = Encoding.Default.GetString(decryptor.TransformFinalBlock(b1,0,b1.Length)).Replace("\0","");
+
+
+            // Convert the Base64 string to a byte array
+            var bufferOut = Convert.FromBase64String(dncryptedClear);
+
+            // return the decrypted message
+            return Encoding.UTF8.GetString(bufferOut);
+        }
+    }
+
+    
+}
