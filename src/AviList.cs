@@ -47,10 +47,8 @@ namespace WindowsFormsApplication1
             linerect.Width = itemBounds.Width - itemBounds.X * 2;
             linerect.Y += (itemBounds.Height - newFont.Height) / 2;
             linerect.Height = newFont.Height;
-            // The args are rebuilt with the new font and the full-height bounds; a state that is
-            // exactly Selected becomes Default, so the highlight fill below only runs when
-            // Selected is combined with other flags.
-            e = new DrawItemEventArgs(e.Graphics, newFont, itemBounds, e.Index, (e.State == DrawItemState.Selected) ? DrawItemState.Default : e.State, e.ForeColor, e.BackColor);
+            // The args are rebuilt with the new font and the full-height bounds.
+            e = new DrawItemEventArgs(e.Graphics, newFont, itemBounds, e.Index, e.State, e.ForeColor, e.BackColor);
             try
             {
                 

@@ -275,6 +275,12 @@ namespace WindowsFormsApplication1
         }
         private void validateRequiredSettings(object sender, FormClosingEventArgs e)
         {
+            // Windows gives a dialog closed by the user DialogResult.Cancel before this event;
+            // Mono only after it.
+            if (DialogResult == DialogResult.None && e.CloseReason == CloseReason.UserClosing)
+            {
+                DialogResult = DialogResult.Cancel;
+            }
             if (DialogResult == DialogResult.Cancel)
             {
                 // Cancelling with a declined confirmation, invalid entries or no stored PIN ends
@@ -444,18 +450,20 @@ namespace WindowsFormsApplication1
         /// </summary>
         private void ExitApp()
         {
-            for (int i = 0; i < Application.OpenForms.Count; i++)
+            // Backwards, since a form leaves OpenForms as it closes.
+            for (int i = Application.OpenForms.Count - 1; i >= 0; i--)
             {
-                if (!(Application.OpenForms[i] is Form1))
+                Form form = Application.OpenForms[i];
+                if (!(form is Form1))
                 {
-                    if (Application.OpenForms[i].Modal)
+                    if (form.Modal)
                     {
-                        Application.OpenForms[i].DialogResult = DialogResult.No;
-                        Application.OpenForms[i].Dispose();
+                        form.DialogResult = DialogResult.No;
+                        form.Dispose();
                     }
                     else
                     {
-                        Application.OpenForms[i].Close();
+                        form.Close();
                     }
                 }
             }
