@@ -389,9 +389,9 @@ namespace WindowsFormsApplication1
                 // dialog closed through DialogResult is hidden, not disposed.
                 TextBox auth_EK = (TextBox)auth.Controls.Find("txtEncryptionKey", false)[0];
                 DialogResult authResult = auth.ShowDialog(this);
-                // btnSave carries DialogResult.OK, which the button assigns to the form before its
-                // Click handler runs. Resetting it to None keeps this dialog open after the
-                // challenge closes.
+                // btnSave_Click sets DialogResult.OK itself once the settings are saved; a button
+                // carrying it would close the dialog on every path, since Mono raises the closing
+                // events as soon as the button assigns it. None keeps this dialog open.
                 this.DialogResult = DialogResult.None;
                 try
                 {
@@ -737,7 +737,6 @@ namespace WindowsFormsApplication1
             // btnSave
             // 
             this.btnSave.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.btnSave.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.btnSave.Enabled = false;
             this.btnSave.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(238)));
             this.btnSave.Location = new System.Drawing.Point(286, 310);
