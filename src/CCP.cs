@@ -246,8 +246,7 @@ namespace WindowsFormsApplication1
             // 
             // CCP
             // 
-            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
             this.Controls.Add(this.btnSave);
             this.Controls.Add(this.prgUpload);
             this.Controls.Add(this.txtNotes);
