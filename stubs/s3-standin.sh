@@ -14,5 +14,5 @@ for i in $(seq 1 100); do
 done
 for bucket in example-clients "$@"; do
     AWS_ACCESS_KEY_ID=x AWS_SECRET_ACCESS_KEY=y aws --endpoint-url "http://127.0.0.1:$port" \
-        s3 mb "s3://$bucket" --region eu-west-1 > /dev/null
+        s3 mb "s3://$bucket" --region eu-west-1 > /dev/null 2>&1 || true  # already there
 done
