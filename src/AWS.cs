@@ -75,8 +75,8 @@ namespace WindowsFormsApplication1
             clientInstance = new AmazonS3Client(accessKeyID, secretAccessKeyID, region);
         }
         /// <summary>
-        /// Errors from S3 are swallowed and the method is async void, so callers cannot await
-        /// completion or see failures.
+        /// The method is async void, so callers cannot await completion; a failed upload is shown
+        /// to the user.
         /// </summary>
         public async void UploadObject(EventHandler<UploadProgressArgs> uploadProgress)
         {
@@ -85,7 +85,7 @@ namespace WindowsFormsApplication1
                 var fileTransferUtility = new TransferUtility(clientInstance);
 
                 // Parts are 1 MiB (1048576 bytes), so a 10 MiB file reports progress across ten
-                // parts. The object is made publicly readable.
+                // parts. The object is readable by its owner only.
                 TransferUtilityUploadRequest request = new TransferUtilityUploadRequest
                 {
                     BucketName = BucketName,
@@ -93,15 +93,16 @@ namespace WindowsFormsApplication1
                     StorageClass = S3StorageClass.ReducedRedundancy,
                     PartSize = 1048576,
                     Key = Key,
-                    CannedACL = S3CannedACL.PublicRead
+                    CannedACL = S3CannedACL.Private
                 };
                 request.UploadProgressEvent += uploadProgress;
 
                 await fileTransferUtility.UploadAsync(request);
                 
             }
-            catch (AmazonS3Exception)
+            catch (Exception ex)
             {
+                System.Windows.Forms.MessageBox.Show("Upload failed. " + ex.Message, "Upload Failed", System.Windows.Forms.MessageBoxButtons.OK);
             }
         }
 

@@ -18,14 +18,8 @@ namespace WindowsFormsApplication1
 
         private void customListColor(object sender, DrawItemEventArgs e)
         {
-            // Nothing is painted while no entry is selected, so in that case every row is left as
-            // the system draws it.
+            // Nothing is painted while the list is empty.
             if (((ListBox)sender).Items.Count == 0)
-            {
-                return;
-            }
-
-            if (((ListBox)sender).SelectedItems.Count == 0)
             {
                 return;
             }
@@ -55,7 +49,10 @@ namespace WindowsFormsApplication1
                 e.DrawBackground();
                 if ((e.State & DrawItemState.Selected) == DrawItemState.Selected)
                 {
-                    e.Graphics.FillRectangle(new SolidBrush(selectedColor), e.Bounds);
+                    using (SolidBrush brush = new SolidBrush(selectedColor))
+                    {
+                        e.Graphics.FillRectangle(brush, e.Bounds);
+                    }
                 }
 
                 e.Graphics.DrawString(((AviList)sender).Items[e.Index].ToString(), newFont, Brushes.White, linerect, StringFormat.GenericDefault);
@@ -66,6 +63,10 @@ namespace WindowsFormsApplication1
                 // Any failure while painting one row is shown to the user instead of propagating
                 // out of the paint handler.
                 MessageBox.Show("Could not add an Item." + ex.Message);
+            }
+            finally
+            {
+                newFont.Dispose();
             }
         }
     }

@@ -35,14 +35,22 @@ namespace WindowsFormsApplication1
         {
             lstClients.Items.Clear();
             txtNotes.Text = string.Empty;
+            Enabled = true;
             string response = string.Empty;
             try
             {
                 response = await openStorage().GetObjectAsync();
             }
-            catch (AmazonS3Exception)
+            catch (Exception ex)
             {
-                // No object under this key yet: no customers.
+                // No object under this key yet: no customers. Any other failure leaves the panel
+                // off, so that an empty list is not saved over the stored customers.
+                if (!(ex is AmazonS3Exception) || ((AmazonS3Exception)ex).ErrorCode != "NoSuchKey")
+                {
+                    Enabled = false;
+                    MessageBox.Show("The customers could not be loaded. " + ex.Message, "Storage Error", MessageBoxButtons.OK);
+                    return;
+                }
             }
             if (response == string.Empty)
             {
@@ -54,7 +62,7 @@ namespace WindowsFormsApplication1
                 client.customerNotes = cyp.Decrypt(client.customerNotes);
                 lstClients.Items.Add(client);
             }
-            // AviList paints nothing while no row is selected.
+            // The first customer's notes are shown.
             if (lstClients.Items.Count > 0)
             {
                 lstClients.SelectedIndex = 0;
@@ -65,8 +73,6 @@ namespace WindowsFormsApplication1
         {
             ClientObject client = (ClientObject)lstClients.SelectedItem;
             txtNotes.Text = (client == null) ? string.Empty : client.customerNotes;
-            // Rows drawn while nothing was selected were left blank by AviList.
-            lstClients.Invalidate();
         }
 
         private void txtNotes_TextChanged(object sender, EventArgs e)

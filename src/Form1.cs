@@ -28,9 +28,7 @@ namespace WindowsFormsApplication1
                 showSettings();
                 return;
             }
-            int enteredPin;
-            // Settings stores the PIN as the parsed number, so "0123" is compared as "123".
-            if (!Int32.TryParse(askPin(), out enteredPin) || enteredPin.ToString() != pin)
+            if (askPin() != pin)
             {
                 Close();
                 return;

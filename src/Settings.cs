@@ -221,8 +221,8 @@ namespace WindowsFormsApplication1
                 btnGenerateEKHandler();
             }
             int pin = 0;
-            // SettingsWarnings has already reported a non-numeric PIN. The PIN is stored as the
-            // parsed number, so "0123" is saved as "123".
+            // SettingsWarnings has already reported a non-numeric PIN. The PIN is stored as typed,
+            // so "0123" keeps its leading zero.
             if (!Int32.TryParse(inpPin.Text, out pin))
             {
                 return;
@@ -234,7 +234,7 @@ namespace WindowsFormsApplication1
             Properties.Settings.Default.S3ObjectKey = AppSettings.EncodeProperty(inpObjectKey.Text);
             Properties.Settings.Default.S3Secret = AppSettings.EncodeProperty(inpSecret.Text);
             Properties.Settings.Default.EncryptionKey = AppSettings.EncodeProperty(inpEncryptionKey.Text);
-            Properties.Settings.Default.PIN = AppSettings.EncodeProperty(pin.ToString());
+            Properties.Settings.Default.PIN = AppSettings.EncodeProperty(inpPin.Text);
             // SelectedIndex is set to 0 on load, so the cast has an item as long as the SDK lists
             // any region.
             Properties.Settings.Default.S3Region = AppSettings.EncodeProperty(((S3RegionObject)cmbRegion.SelectedItem).systemName);
@@ -377,9 +377,18 @@ namespace WindowsFormsApplication1
                 AWS stor = new AWS(inpObjectKey.Text);
                 response = stor.GetObject();
             }
-            catch (Exception ex) { }
-            // An empty response means nothing was fetched for this object key, or the fetch threw.
-            // The key is then treated as new and saving goes on.
+            catch (Exception ex)
+            {
+                // Only a missing object makes the key new; any other failure keeps this window.
+                if (!(ex is Amazon.S3.AmazonS3Exception) || ((Amazon.S3.AmazonS3Exception)ex).ErrorCode != "NoSuchKey")
+                {
+                    Cursor.Current = Cursors.Default;
+                    MessageBox.Show("The stored data could not be checked. " + ex.Message, "Storage Error", MessageBoxButtons.OK);
+                    return false;
+                }
+            }
+            // An empty response means no object is stored under this key yet. The key is then
+            // treated as new and saving goes on.
             if (response != string.Empty)
             {
                 bool passAuth = false;
@@ -397,9 +406,9 @@ namespace WindowsFormsApplication1
                 {
                     List<ClientObject> clients = JsonConvert.DeserializeObject<ResponseObject>(response).clients.ToList();
                     Classes.Encryption cyp = new Classes.Encryption(auth_EK.Text.Trim());
-                    // An empty client list makes FirstOrDefault return null, which throws here and
-                    // lands in the catch below.
-                    if (cyp.Decrypt(clients.FirstOrDefault().customerNotes) != string.Empty)
+                    // Empty notes decrypt to nothing under any key, so the first customer with notes
+                    // confirms the key. A wrong key throws there and lands in the catch below.
+                    if (clients.Any(client => cyp.Decrypt(client.customerNotes) != string.Empty))
                     {
                         passAuth = true;
                         inpEncryptionKey.Text = auth_EK.Text.Trim();
@@ -491,8 +500,8 @@ namespace WindowsFormsApplication1
         private bool SettingsWarnings()
         {
             // The two informational messages below never block saving. Only a Cancel on a
-            // confirmation sets warnings and returns false. dRes keeps only the last answer, so
-            // when both confirmations appear, the PIN answer decides.
+            // confirmation sets warnings and returns false. A declined key change is final, so the
+            // PIN reminder is not shown after it.
             warnings = false;
             int pin=0;
             DialogResult dRes = DialogResult.None;
@@ -513,7 +522,7 @@ namespace WindowsFormsApplication1
             if (inpPin.Text != string.Empty && inpPin.Text!="0")
             {
                 // The reminder appears only when a stored PIN existed and has changed.
-                if (originalPin != "" && inpPin.Text != originalPin)
+                if (originalPin != "" && inpPin.Text != originalPin && dRes != DialogResult.Cancel)
                 {
                     dRes = MessageBox.Show("Please memorize your PIN number: " + inpPin.Text, "Please remember", MessageBoxButtons.OKCancel);
                 }

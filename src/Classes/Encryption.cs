@@ -9,6 +9,9 @@ namespace WindowsFormsApplication1.Classes
     {
         private string _password;
         private string _key;
+        // Cipher and IV bytes travel as text, one character per byte. Latin-1 maps all 256 bytes
+        // whatever the system code page is, and reads the text Windows-1252 wrote.
+        private static readonly Encoding Latin1 = Encoding.GetEncoding("ISO-8859-1");
         
         public string password
         {
@@ -50,13 +53,13 @@ namespace WindowsFormsApplication1.Classes
             aes.GenerateIV();
 
 
-            string IV = "-[--IV-[-" + Encoding.Default.GetString(aes.IV);
+            string IV = "-[--IV-[-" + Latin1.GetString(aes.IV);
 
             // Encryptor
             ICryptoTransform encryptor = aes.CreateEncryptor(aes.Key, aes.IV);
             var b1 = messageAsBytes;
             //ciphertext followed by the marked IV, Base64-encoded
-            string encrypted = Convert.ToBase64String(Encoding.Default.GetBytes(Encoding.Default.GetString(encryptor.TransformFinalBlock(b1, 0, b1.Length)) + IV));
+            string encrypted = Convert.ToBase64String(Latin1.GetBytes(Latin1.GetString(encryptor.TransformFinalBlock(b1, 0, b1.Length)) + IV));
             string checkencrypt = Decrypt(encrypted);
             if (checkencrypt == message)
             {
@@ -95,15 +98,15 @@ namespace WindowsFormsApplication1.Classes
 
 
             //use IV from encoded string
-            encryptedMessage = Encoding.Default.GetString(Convert.FromBase64String(encryptedMessage));
+            encryptedMessage = Latin1.GetString(Convert.FromBase64String(encryptedMessage));
             string IV = encryptedMessage;
             IV = IV.Substring(IV.IndexOf("-[--IV-[-") + 9);
             encryptedMessage = encryptedMessage.Replace("-[--IV-[-" + IV, "");
          
 
             //set IV
-            encryptedMessage = Convert.ToBase64String(Encoding.Default.GetBytes(encryptedMessage));
-            aes.IV =   Encoding.Default.GetBytes(IV);
+            encryptedMessage = Convert.ToBase64String(Latin1.GetBytes(encryptedMessage));
+            aes.IV =   Latin1.GetBytes(IV);
 
             // Decryptor
             ICryptoTransform decryptor = aes.CreateDecryptor(aes.Key, aes.IV);

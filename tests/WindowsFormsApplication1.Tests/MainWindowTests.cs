@@ -19,8 +19,8 @@ namespace WindowsFormsApplication1.Tests
             string pin = null;
             UI.Answer<Settings>(s => true, settings =>
             {
-                UI.Find<Button>(settings, "btnGeneratePin").PerformClick();
-                pin = UI.Find<TextBox>(settings, "inpPin").Text;
+                UI.Find<TextBox>(settings, "inpPin").Text = "0123";
+                pin = "0123";
                 UI.Find<Button>(settings, "btnSave").PerformClick();
             });
             Form1 form1 = new Form1();
@@ -54,8 +54,8 @@ namespace WindowsFormsApplication1.Tests
         [Fact]
         public void CustomersAreSavedEncryptedLoadedAgainAndDeleted()
         {
-            string objectKey = UI.Configure("4321", UI.Key44);
-            Form1 form1 = UI.Start("4321", 0);
+            string objectKey = UI.Configure("0123", UI.Key44);
+            Form1 form1 = UI.Start("0123", 0);
             foreach (string name in new[] { "Alice", "Bob" })
             {
                 UI.Find<TextBox>(form1, "inpName").Text = name;
@@ -67,9 +67,10 @@ namespace WindowsFormsApplication1.Tests
             string stored = new AWS(objectKey).GetObject();
             Assert.Contains("\"Bob\"", stored);
             Assert.DoesNotContain("prefers", stored);
+            Assert.DoesNotContain(new AWS(objectKey).clientInstance.GetACL(new Amazon.S3.Model.GetACLRequest { BucketName = "example-clients", Key = objectKey }).AccessControlList.Grants, grant => grant.Grantee.URI != null);
             form1.Close();
 
-            form1 = UI.Start("4321", 2);
+            form1 = UI.Start("0123", 2);
             Assert.Equal("Alice prefers tea ü", UI.Find<TextBox>(form1, "txtNotes").Text);
             UI.Find<ListBox>(form1, "lstClients").SelectedIndex = 1;
             Assert.Equal("Bob prefers tea ü", UI.Find<TextBox>(form1, "txtNotes").Text);
@@ -78,6 +79,21 @@ namespace WindowsFormsApplication1.Tests
             UI.Find<Button>(form1, "btnSave").PerformClick();
             Assert.Throws<AmazonS3Exception>(() => new AWS(objectKey).GetObject());
             Assert.False(File.Exists(new Classes.FileSystem().filePath));
+            form1.Close();
+        }
+
+        [Fact]
+        public void UnreadableStorageIsShownAndTheListCannotBeSavedOverIt()
+        {
+            UI.Configure("4321", UI.Key44);
+            Properties.Settings.Default.TaldariaS3 = false;
+            Properties.Settings.Default.S3Bucket = new ProtectedSettings().EncodeProperty("no-such-bucket");
+            string message = null;
+            UI.AnswerMessageBox("OK", text => message = text);
+            Form1 form1 = UI.Start("4321", 0);
+            UI.Pump(() => message != null);
+            Assert.StartsWith("The customers could not be loaded.", message);
+            Assert.False(UI.Find<Button>(form1, "btnSave").Enabled);
             form1.Close();
         }
 
@@ -100,16 +116,17 @@ namespace WindowsFormsApplication1.Tests
             AviList list = new AviList();
             list.DrawMode = DrawMode.OwnerDrawFixed;
             list.Items.AddRange(new object[] { "Alice", "Bob" });
-            list.SelectedIndex = 0;
             MethodInfo onDrawItem = typeof(ListBox).GetMethod("OnDrawItem", BindingFlags.NonPublic | BindingFlags.Instance);
             using (Bitmap bitmap = new Bitmap(100, 40))
             using (Graphics graphics = Graphics.FromImage(bitmap))
             {
                 graphics.Clear(Color.Black);
-                onDrawItem.Invoke(list, new object[] { new DrawItemEventArgs(graphics, list.Font, new Rectangle(0, 0, 100, 20), 0, DrawItemState.Selected) });
+                // Drawn while nothing is selected yet.
                 onDrawItem.Invoke(list, new object[] { new DrawItemEventArgs(graphics, list.Font, new Rectangle(0, 20, 100, 20), 1, DrawItemState.None) });
+                list.SelectedIndex = 0;
+                onDrawItem.Invoke(list, new object[] { new DrawItemEventArgs(graphics, list.Font, new Rectangle(0, 0, 100, 20), 0, DrawItemState.Selected) });
                 Assert.Equal(Color.FromArgb(34, 139, 154).ToArgb(), bitmap.GetPixel(1, 1).ToArgb());
-                Assert.NotEqual(Color.FromArgb(34, 139, 154).ToArgb(), bitmap.GetPixel(1, 21).ToArgb());
+                Assert.DoesNotContain(bitmap.GetPixel(1, 21).ToArgb(), new[] { Color.Black.ToArgb(), Color.FromArgb(34, 139, 154).ToArgb() });
             }
         }
     }

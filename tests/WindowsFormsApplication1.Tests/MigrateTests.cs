@@ -21,6 +21,13 @@ namespace WindowsFormsApplication1.Tests
             UI.Find<Button>(migrate, "btnMigrate").PerformClick();
             UI.Pump(() => UI.Find<ProgressBar>(migrate, "prgMigrate").Value == 100);
             Assert.Contains("\"Dan\"", new AWS(objectKey).GetObject());
+
+            Properties.Settings.Default.S3Bucket = appSettings.EncodeProperty("no-such-bucket");
+            string message = null;
+            UI.AnswerMessageBox("OK", text => message = text);
+            UI.Find<Button>(migrate, "btnMigrate").PerformClick();
+            UI.Pump(() => message != null);
+            Assert.StartsWith("Upload failed.", message);
             migrate.Close();
         }
 

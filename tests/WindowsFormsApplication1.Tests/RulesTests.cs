@@ -14,6 +14,8 @@ namespace WindowsFormsApplication1.Tests
             string encrypted = encryption.Encrypt("Notes: ü € 42");
             Assert.DoesNotContain("Notes", encrypted);
             Assert.Equal("Notes: ü € 42", encryption.Decrypt(encrypted));
+            // Written by the program on a Western Windows, whose default code page is Windows-1252.
+            Assert.Equal("Stored notes", encryption.Decrypt("zUpLgwbcr4ODP5ppr3fvHOTNPZItLE6cUDlCktaNamstWy0tSVYtWy2u25nZZNmjnrED1FO0WsVNwMlXuHdBdoDcSvA1NPLUQA=="));
             Assert.ThrowsAny<Exception>(() => new Classes.Encryption(UI.Key44.Replace('A', 'B')).Decrypt(encrypted));
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -100,10 +101,16 @@ namespace WindowsFormsApplication1.Tests
             UI.Answer<Settings>(s => s == settings, s =>
             {
                 UI.Find<TextBox>(s, "inpEncryptionKey").Text = UI.Key44.Replace('A', 'B');
-                UI.AnswerMessageBox("Cancel", text => warning = text);
+                UI.Find<TextBox>(s, "inpPin").Text = "5678";
+                UI.AnswerMessageBox("Cancel", text =>
+                {
+                    warning = text;
+                    UI.AnswerMessageBox("OK");
+                });
                 UI.Find<Button>(s, "btnSave").PerformClick();
                 DateTime declined = DateTime.Now;
-                // Still open after its loop ran on: the old key is put back and saved.
+                // Still open after its loop ran on: the old key is put back and saved with the new
+                // PIN, whose reminder is answered now.
                 UI.Answer<Settings>(later => later == settings && DateTime.Now > declined.AddSeconds(1), later =>
                 {
                     open = true;
@@ -115,6 +122,53 @@ namespace WindowsFormsApplication1.Tests
             Assert.True(open);
             Assert.StartsWith("Changing the Encryption key", warning);
             Assert.Equal(UI.Key44, new ProtectedSettings().DecodeProperty(Properties.Settings.Default.EncryptionKey));
+            Assert.Equal("5678", new ProtectedSettings().DecodeProperty(Properties.Settings.Default.PIN));
+        }
+
+        [Fact]
+        public void NonNumericPinOrUnreadableStorageKeepsTheDialogUnsaved()
+        {
+            UI.Configure("4321", UI.Key44);
+            ProtectedSettings appSettings = new ProtectedSettings();
+            Properties.Settings.Default.TaldariaS3 = false;
+            Properties.Settings.Default.S3Bucket = appSettings.EncodeProperty("no-such-bucket");
+            Properties.Settings.Default.S3ApiKey = appSettings.EncodeProperty("x");
+            Properties.Settings.Default.S3Secret = appSettings.EncodeProperty("y");
+            Settings settings = new Settings();
+            List<string> messages = new List<string>();
+            bool open = false;
+            Action<Settings, Action<Settings>> saveAndStay = (s, then) =>
+            {
+                UI.Find<Button>(s, "btnSave").PerformClick();
+                DateTime saved = DateTime.Now;
+                UI.Answer<Settings>(later => later == settings && DateTime.Now > saved.AddSeconds(1), then);
+            };
+            UI.Answer<Settings>(s => s == settings, s =>
+            {
+                UI.Find<TextBox>(s, "inpPin").Text = "abcd";
+                UI.AnswerMessageBox("OK", text =>
+                {
+                    messages.Add(text);
+                    UI.AnswerMessageBox("OK", messages.Add);
+                });
+                saveAndStay(s, later =>
+                {
+                    UI.Find<TextBox>(later, "inpPin").Text = "4321";
+                    UI.Find<TextBox>(later, "inpObjectKey").Text = "1234567";
+                    UI.AnswerMessageBox("OK", messages.Add);
+                    saveAndStay(later, last =>
+                    {
+                        open = true;
+                        last.Close();
+                    });
+                });
+            });
+            settings.ShowDialog(new Form());
+            Assert.True(open);
+            Assert.Equal("The PIN code must be a number", messages[0]);
+            Assert.StartsWith("The stored data could not be checked.", messages[2]);
+            Assert.Equal("4321", appSettings.DecodeProperty(Properties.Settings.Default.PIN));
+            Assert.NotEqual("1234567", appSettings.DecodeProperty(Properties.Settings.Default.S3ObjectKey));
         }
 
         [Fact]
@@ -142,11 +196,14 @@ namespace WindowsFormsApplication1.Tests
             ClientObject client = new ClientObject();
             client.name = "Carol";
             client.customerNotes = new Classes.Encryption(otherEncryptionKey).Encrypt("Second computer");
+            ClientObject withoutNotes = new ClientObject();
+            withoutNotes.name = "Ann";
+            withoutNotes.customerNotes = new Classes.Encryption(otherEncryptionKey).Encrypt(string.Empty);
             new AWS(otherKey).clientInstance.PutObject(new Amazon.S3.Model.PutObjectRequest
             {
                 BucketName = "example-clients",
                 Key = otherKey,
-                ContentBody = JsonConvert.SerializeObject(new ResponseObject { clients = new[] { client } })
+                ContentBody = JsonConvert.SerializeObject(new ResponseObject { clients = new[] { withoutNotes, client } })
             });
             UI.Configure("4321", UI.Key44);
             Form1 form1 = UI.Start("4321", 0);
@@ -179,7 +236,8 @@ namespace WindowsFormsApplication1.Tests
             challenge(otherEncryptionKey);
             UI.Find<Button>(form1, "btnSettings").PerformClick();
             ListBox lstClients = UI.Find<ListBox>(form1, "lstClients");
-            UI.Pump(() => lstClients.Items.Count == 1);
+            UI.Pump(() => lstClients.Items.Count == 2);
+            lstClients.SelectedIndex = 1;
             Assert.Equal("Second computer", UI.Find<TextBox>(form1, "txtNotes").Text);
             stayed = false;
             Assert.Equal(otherEncryptionKey, new ProtectedSettings().DecodeProperty(Properties.Settings.Default.EncryptionKey));
