@@ -31,7 +31,7 @@ namespace WindowsFormsApplication1
             AppSettings = new ProtectedSettings();
             CenterToParent();
             FormClosing += new FormClosingEventHandler(this.validateRequiredSettings);
-            Load += new EventHandler((e, s) =>
+            Load += new EventHandler((s, e) =>
             {
                 foreach(Amazon.RegionEndpoint n in Amazon.RegionEndpoint.EnumerableAllRegions)
                 {
@@ -53,7 +53,7 @@ namespace WindowsFormsApplication1
                 }
                 warnings = false;
                 inpObjectKey.Text = AppSettings.DecodeProperty(Properties.Settings.Default.S3ObjectKey);
-                inpPin.Text = AppSettings.DecodeProperty(Properties.Settings.Default.PIN.ToString());
+                inpPin.Text = AppSettings.DecodeProperty(Properties.Settings.Default.PIN);
                 inpBucket.Text = AppSettings.DecodeProperty(Properties.Settings.Default.S3Bucket);
                 inpApiKey.Text = AppSettings.DecodeProperty(Properties.Settings.Default.S3ApiKey);
                 inpSecret.Text = AppSettings.DecodeProperty(Properties.Settings.Default.S3Secret);
@@ -110,7 +110,7 @@ namespace WindowsFormsApplication1
                     }
                 }); 
             });
-            Shown += new EventHandler((e, s) =>
+            Shown += new EventHandler((s, e) =>
             {
                 // Taken before ShowHideOptions, so it is the full, unshrunk height. This handler
                 // is registered before the one added inside Load, so it runs first.
@@ -317,8 +317,8 @@ namespace WindowsFormsApplication1
 
         private void lnkCustomizeDefaultText_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            AboutLite migr = new AboutLite();
-            migr.ShowDialog(this);
+            AboutLite about = new AboutLite();
+            about.ShowDialog(this);
         }
 
         private void validateRequiredSettings(object sender, EventArgs e)
@@ -344,7 +344,7 @@ namespace WindowsFormsApplication1
                 return true;
 
             }
-            else // Detailed mode, check verything
+            else // Detailed mode, check everything
             {
                 // Simple mode only hides these fields, so unless hosted mode is on they must still
                 // be filled. The object key needs more than 6 characters, that is at least 7.
@@ -352,8 +352,7 @@ namespace WindowsFormsApplication1
                 inpApiKey.Text == "" ||
                 inpBucket.Text == "" ||
                 inpEncryptionKey.Text == "" ||
-                inpSecret.Text == "" ||
-                inpEncryptionKey.Text == "")
+                inpSecret.Text == "")
                 {
                     return false;
                 }
@@ -432,7 +431,7 @@ namespace WindowsFormsApplication1
             return true;
         }
 
-        private void linkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        private void lblDeleteAll_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             DialogResult result = MessageBox.Show(
                         "Proceeding will delete all of your credentials.\n" +
@@ -514,7 +513,7 @@ namespace WindowsFormsApplication1
                 MessageBox.Show("The PIN code must be a number", "PIN Format", MessageBoxButtons.OK);
             }
             // Asks only when a previously stored key is replaced by a different non-empty one.
-            if (inpEncryptionKey.Text!=string.Empty && inpEncryptionKey.Text != "" && originalEncryptionKey!="" && originalEncryptionKey != inpEncryptionKey.Text)
+            if (inpEncryptionKey.Text != string.Empty && originalEncryptionKey!="" && originalEncryptionKey != inpEncryptionKey.Text)
             {
                 dRes = MessageBox.Show("Changing the Encryption key will make your current data unreadable. Proceed?", "Confirm Change", MessageBoxButtons.OKCancel);
             }
@@ -799,7 +798,7 @@ namespace WindowsFormsApplication1
             this.lblDeleteAll.TabStop = true;
             this.lblDeleteAll.Text = "Delete all settings";
             this.lblDeleteAll.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.lblDeleteAll.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkLabel1_LinkClicked);
+            this.lblDeleteAll.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lblDeleteAll_LinkClicked);
             // 
             // btnGeneratePin
             // 
