@@ -40,26 +40,25 @@ namespace WindowsFormsApplication1.Classes
          
             var messageAsBytes = Encoding.Default.GetBytes(Convert.ToBase64String(Encoding.UTF8.GetBytes(message)));
 
-            var aes = new RijndaelManaged();
-            aes.KeySize = 256;
-            aes.BlockSize = 256;
-            aes.Padding = PaddingMode.Zeros;
-            aes.Mode = CipherMode.CBC;
+            var rijndael = new RijndaelManaged();
+            rijndael.KeySize = 256;
+            rijndael.BlockSize = 256;
+            rijndael.Padding = PaddingMode.Zeros;
+            rijndael.Mode = CipherMode.CBC;
 
             //set key 
-            aes.Key = Encoding.Default.GetBytes(_key);
+            rijndael.Key = Encoding.Default.GetBytes(_key);
       
             //create IV
-            aes.GenerateIV();
+            rijndael.GenerateIV();
 
 
-            string IV = "-[--IV-[-" + Latin1.GetString(aes.IV);
+            string IV = "-[--IV-[-" + Latin1.GetString(rijndael.IV);
 
             // Encryptor
-            ICryptoTransform encryptor = aes.CreateEncryptor(aes.Key, aes.IV);
-            var b1 = messageAsBytes;
+            ICryptoTransform encryptor = rijndael.CreateEncryptor(rijndael.Key, rijndael.IV);
             //ciphertext followed by the marked IV, Base64-encoded
-            string encrypted = Convert.ToBase64String(Latin1.GetBytes(Latin1.GetString(encryptor.TransformFinalBlock(b1, 0, b1.Length)) + IV));
+            string encrypted = Convert.ToBase64String(Latin1.GetBytes(Latin1.GetString(encryptor.TransformFinalBlock(messageAsBytes, 0, messageAsBytes.Length)) + IV));
             string checkencrypt = Decrypt(encrypted);
             if (checkencrypt == message)
             {
@@ -87,14 +86,14 @@ namespace WindowsFormsApplication1.Classes
             }
             // Declare a RijndaelManaged object
             // used to decrypt the data.
-            var aes = new RijndaelManaged();
-            aes.KeySize = 256;
-            aes.BlockSize = 256;
-            aes.Padding = PaddingMode.Zeros;
-            aes.Mode = CipherMode.CBC;
+            var rijndael = new RijndaelManaged();
+            rijndael.KeySize = 256;
+            rijndael.BlockSize = 256;
+            rijndael.Padding = PaddingMode.Zeros;
+            rijndael.Mode = CipherMode.CBC;
 
             //set key 
-            aes.Key = Encoding.Default.GetBytes(_key);
+            rijndael.Key = Encoding.Default.GetBytes(_key);
 
 
             //use IV from encoded string
@@ -106,17 +105,17 @@ namespace WindowsFormsApplication1.Classes
 
             //set IV
             encryptedMessage = Convert.ToBase64String(Latin1.GetBytes(encryptedMessage));
-            aes.IV =   Latin1.GetBytes(IV);
+            rijndael.IV =   Latin1.GetBytes(IV);
 
             // Decryptor
-            ICryptoTransform decryptor = aes.CreateDecryptor(aes.Key, aes.IV);
-            var b1 = Convert.FromBase64String(encryptedMessage);
+            ICryptoTransform decryptor = rijndael.CreateDecryptor(rijndael.Key, rijndael.IV);
+            var cipherBytes = Convert.FromBase64String(encryptedMessage);
             // Decrypt the message
-            string dncryptedClear = Encoding.Default.GetString(decryptor.TransformFinalBlock(b1,0,b1.Length)).Replace("\0","");
+            string decryptedBase64 = Encoding.Default.GetString(decryptor.TransformFinalBlock(cipherBytes,0,cipherBytes.Length)).Replace("\0","");
 
 
             // Convert the Base64 string to a byte array
-            var bufferOut = Convert.FromBase64String(dncryptedClear);
+            var bufferOut = Convert.FromBase64String(decryptedBase64);
 
             // return the decrypted message
             return Encoding.UTF8.GetString(bufferOut);
