@@ -118,8 +118,7 @@ namespace WindowsFormsApplication1
             using (Amazon.S3.Model.GetObjectResponse response = await clientInstance.GetObjectAsync(request))
             using (StreamReader reader = new StreamReader(response.ResponseStream))
             {
-                string contents = reader.ReadToEnd();
-                return contents;
+                return reader.ReadToEnd();
             }
         }
 
@@ -134,8 +133,7 @@ namespace WindowsFormsApplication1
             using (Amazon.S3.Model.GetObjectResponse response = clientInstance.GetObject(request))
             using (StreamReader reader = new StreamReader(response.ResponseStream))
             {
-                string contents = reader.ReadToEnd();
-                return contents;
+                return reader.ReadToEnd();
             }
         }
         public void DeleteObject()
@@ -147,8 +145,6 @@ namespace WindowsFormsApplication1
             };
 
             clientInstance.DeleteObject(request);
-            return;
-
         }
     }
 }

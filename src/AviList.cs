@@ -19,7 +19,7 @@ namespace WindowsFormsApplication1
         private void customListColor(object sender, DrawItemEventArgs e)
         {
             // Nothing is painted while the list is empty.
-            if (((ListBox)sender).Items.Count == 0)
+            if (Items.Count == 0)
             {
                 return;
             }
@@ -55,7 +55,7 @@ namespace WindowsFormsApplication1
                     }
                 }
 
-                e.Graphics.DrawString(((AviList)sender).Items[e.Index].ToString(), newFont, Brushes.White, linerect, StringFormat.GenericDefault);
+                e.Graphics.DrawString(Items[e.Index].ToString(), newFont, Brushes.White, linerect, StringFormat.GenericDefault);
                 e.DrawFocusRectangle();
             }
             catch (Exception ex)
